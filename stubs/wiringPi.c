@@ -11,12 +11,12 @@
 #include <stdlib.h>
 #include <string.h>
 
-#define MAX_HANDLES 64
+/* A handle is FIRST_FD plus the 7-bit address it was set up for. */
 #define FIRST_FD 3
+#define ADDRESSES 128
 
-static int handleAddress[MAX_HANDLES];
-static uint8_t handleAnswer[MAX_HANDLES][3];
-static int handleCount;
+/* What each device answers to the next read. */
+static uint8_t deviceAnswer[ADDRESSES][3];
 
 static int deviceListed(int address)
 {
@@ -41,16 +41,16 @@ static int deviceListed(int address)
     return 0;
 }
 
-/* Index of the handle fd when its device is on the bus, else -1. */
-static int handleOf(int fd)
+/* Address of the handle fd when its device is on the bus, else -1. */
+static int addressOf(int fd)
 {
-    int index = fd - FIRST_FD;
+    int address = fd - FIRST_FD;
 
-    if (index < 0 || index >= handleCount || !deviceListed(handleAddress[index]))
+    if (address < 0 || address >= ADDRESSES || !deviceListed(address))
     {
         return -1;
     }
-    return index;
+    return address;
 }
 
 int wiringPiSetup(void)
@@ -60,27 +60,25 @@ int wiringPiSetup(void)
 
 int wiringPiI2CSetup(const int devId)
 {
-    if (getenv("STUB_I2C_DEVICES") == NULL || handleCount == MAX_HANDLES)
+    if (getenv("STUB_I2C_DEVICES") == NULL || devId < 0 || devId >= ADDRESSES)
     {
         return -1;
     }
-    handleAddress[handleCount] = devId;
-    memset(handleAnswer[handleCount], 0, 3);
-    return FIRST_FD + handleCount++;
+    return FIRST_FD + devId;
 }
 
 int wiringPiI2CWriteBlockData(int fd, int reg, const uint8_t *values, uint8_t size)
 {
-    int index = handleOf(fd);
+    int address = addressOf(fd);
     char name[32];
     const char *value;
     long reading = 0;
 
-    if (index < 0)
+    if (address < 0)
     {
         return -1;
     }
-    if (handleAddress[index] == 0x04 && reg == 1 && size >= 2 && values[0] == 3)
+    if (address == 0x04 && reg == 1 && size >= 2 && values[0] == 3)
     {
         snprintf(name, sizeof name, "STUB_GROVEPI_A%d", values[1]);
         value = getenv(name);
@@ -88,22 +86,22 @@ int wiringPiI2CWriteBlockData(int fd, int reg, const uint8_t *values, uint8_t si
         {
             reading = strtol(value, NULL, 10);
         }
-        handleAnswer[index][0] = values[0];
-        handleAnswer[index][1] = (uint8_t)(reading / 256);
-        handleAnswer[index][2] = (uint8_t)(reading % 256);
+        deviceAnswer[address][0] = values[0];
+        deviceAnswer[address][1] = (uint8_t)(reading / 256);
+        deviceAnswer[address][2] = (uint8_t)(reading % 256);
     }
     return 0;
 }
 
 int wiringPiI2CReadBlockData(int fd, int reg, uint8_t *values, uint8_t size)
 {
-    int index = handleOf(fd);
+    int address = addressOf(fd);
 
-    if (index < 0)
+    if (address < 0)
     {
         return -1;
     }
     memset(values, 0, size);
-    memcpy(values, handleAnswer[index], size < 3 ? size : 3);
+    memcpy(values, deviceAnswer[address], size < 3 ? size : 3);
     return size;
 }
