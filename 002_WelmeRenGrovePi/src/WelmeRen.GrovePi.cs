@@ -90,11 +90,12 @@ namespace WelmeRen.GrovePi
                 psi.UseShellExecute = false;
                 psi.CreateNoWindow = true;
 
-                Process process = new Process();
+                using Process process = new Process();
                 process.StartInfo = psi;
                 process.Start();
 
                 string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
 
                 // Matches "04" anywhere in the tool's text, not only in the address cell.
                 return output.Contains("04");

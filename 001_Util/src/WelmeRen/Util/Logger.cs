@@ -59,8 +59,7 @@ namespace WelmeRen.Util
     private static void WriteLine( LogLevel level, string msg, object[] args )
     {
       ConsoleWriteLog( LevelColor( level ), MsgTypeLog( level ) + msg, args );
-      if( LocalLogEvent != null )
-        LocalLogEvent( level, msg, args );
+      LocalLogEvent?.Invoke( level, msg, args );
     }
     /// <summary>
     /// When args is null the text is written as is, so braces in it are not read as placeholders.
