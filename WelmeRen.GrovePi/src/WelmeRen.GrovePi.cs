@@ -26,7 +26,7 @@ namespace WelmeRen.GrovePi
     {
         public static bool Connected { get; private set; }
 
-        static readonly int grovePiI2CAdress = 0x04;
+        static readonly int grovePiI2CAddress = 0x04;
         static readonly int cmd_dRead = 1;
         static readonly int cmd_dWrite = 2;
         static readonly int cmd_aRead = 3;
@@ -59,7 +59,7 @@ namespace WelmeRen.GrovePi
                     return;
                 }
 
-                setupResult = I2C.wiringPiI2CSetup(grovePiI2CAdress);
+                setupResult = I2C.wiringPiI2CSetup(grovePiI2CAddress);
 
                 if (setupResult == -1)
                 {
